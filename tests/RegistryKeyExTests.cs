@@ -13,6 +13,10 @@ namespace RegistryKeyEx.Tests
 
         public void Dispose()
         {
+            // the test's RegistryKeyEx closes its key when finalized: under Mono that would mark
+            // the key opened here for deletion, so let it happen first
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             Registry.CurrentUser.DeleteSubKeyTree(_path, false);
         }
 
