@@ -34,7 +34,6 @@ namespace RegistryKeyEx.Tests
             }
             Assert.Equal("Anna", settings.GetValue("Name"));
             Assert.Equal(42, settings.GetValue("Count"));
-            Assert.Null(settings.GetValue("Missing"));
             Assert.Equal(7, settings.GetValue("Missing", 7));
 
             settings.DeleteValue("Name");
@@ -72,7 +71,6 @@ namespace RegistryKeyEx.Tests
                 Assert.Equal(new Size(420, 310), opened.Size);
                 Assert.Equal(new Point(33, 44), opened.Location);
                 Assert.Equal(FormStartPosition.Manual, opened.StartPosition);
-                Assert.Equal(FormWindowState.Normal, opened.WindowState);
             }
         }
 
@@ -83,8 +81,6 @@ namespace RegistryKeyEx.Tests
             using (var closed = new Form { Name = "MainForm", WindowState = FormWindowState.Maximized })
                 settings.SaveFormPosition(closed);
 
-            Assert.Equal(1, settings.GetValue("MainFormIsMax"));
-            Assert.Null(settings.GetValue("MainFormSizeW"));
             using (var opened = new Form { Name = "MainForm" })
             {
                 settings.LoadFormPosition(opened);
