@@ -18,6 +18,7 @@ namespace Example
             settings.LoadFormPosition(form);
             form.FormClosing += (sender, e) => settings.SaveFormPosition(form);
             Application.Run(form);
+            settings.Dispose();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Microsoft.Win32
 	/// Summary description for RegistryKeyEx.
 	/// Zusatzfunktionen f<ae>r die Registy-Funktionen
 	/// </summary>
-	public class RegistryKeyEx
+	public class RegistryKeyEx : IDisposable
 	{
         private string _RegPath; // enth<e4>lt den Pfad ohne Unterschl<fc>ssel
         private RegistryKey _RegKey;
@@ -26,6 +26,7 @@ namespace Microsoft.Win32
 
         private void Open(string RegistryPath, string SubKey)
         {
+            if (_RegKey != null) _RegKey.Close();
             string path = RegistryPath;
             path += ((SubKey == null) || (SubKey == String.Empty) ? String.Empty : "\\" + SubKey);
             _RegKey = Registry.CurrentUser.OpenSubKey(path, true);
@@ -148,6 +149,15 @@ namespace Microsoft.Win32
         {
             _RegKey.DeleteValue(name, false);
 		}
+
+        /// <summary>
+        /// baut die Verbindung zur Registry ab
+        /// </summary>
+        public void Dispose()
+        {
+            _RegKey.Close();
+            GC.SuppressFinalize(this);
+        }
 
         ~RegistryKeyEx()
         {

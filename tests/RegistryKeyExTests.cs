@@ -40,6 +40,9 @@ namespace RegistryKeyEx.Tests
             settings.DeleteValue("Missing");
             Assert.Null(settings.GetValue("Name"));
             Assert.Equal(42, settings.GetValue("Count", 0));
+
+            settings.Dispose();
+            Assert.Throws<ObjectDisposedException>(() => settings.GetValue("Count"));
         }
 
         [Fact]
