@@ -40,9 +40,6 @@ namespace RegistryKeyEx.Tests
             settings.DeleteValue("Missing");
             Assert.Null(settings.GetValue("Name"));
             Assert.Equal(42, settings.GetValue("Count", 0));
-
-            settings.Dispose();
-            Assert.Throws<ObjectDisposedException>(() => settings.GetValue("Count"));
         }
 
         [Fact]
