@@ -117,7 +117,6 @@ namespace Microsoft.Win32
         /// <param name="LForm">das zu setzende Form-Objekt</param>
         public void LoadFormPosition(Form LForm)
 		{
-            string _err;
             try
 			{
                 Object isMax = _RegKey.GetValue(LForm.Name + "IsMax");
@@ -136,9 +135,8 @@ namespace Microsoft.Win32
                         LForm.WindowState = FormWindowState.Maximized;
                 }
             }
-			catch (Exception exp)
+			catch (Exception)
 			{
-                _err = exp.Message;
 			}
         }
         /// <summary>
